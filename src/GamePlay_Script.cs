@@ -112,9 +112,9 @@ public class GamePlay_Script : MonoBehaviour {
 
 		//Decreaing value.
 		if (Application.loadedLevelName != "Level4") {
-			// Level4 has no fuel drain. Every call, including each resume, starts its own drain
-			// loop.
-			StartCoroutine ( Start_decreaseing_bar ());
+			// Level4 has no fuel drain. Each call, including each resume, restarts the one drain loop.
+			StopCoroutine ("Start_decreaseing_bar");
+			StartCoroutine ("Start_decreaseing_bar");
 		}
 	}
 	                         
@@ -404,25 +404,25 @@ public class GamePlay_Script : MonoBehaviour {
 				PlayerPrefs.SetInt("unlockLevel",6);
 				PlayerPrefs.SetInt("already_level_unlocked",6);
 			}
-			else if(Application.loadedLevelName == "Level7" &&  PlayerPrefs.GetInt("already_level_unlocked") == 6)
+			else if(Application.loadedLevelName == "Level6" &&  PlayerPrefs.GetInt("already_level_unlocked") == 6)
 			{
 				PlayerPrefs.SetInt("unlockLevel",7);
 				PlayerPrefs.SetInt("already_level_unlocked",7);
 			}
 
-			else if(Application.loadedLevelName == "Level8" &&  PlayerPrefs.GetInt("already_level_unlocked") == 7)
+			else if(Application.loadedLevelName == "Level7" &&  PlayerPrefs.GetInt("already_level_unlocked") == 7)
 			{
 				
 				PlayerPrefs.SetInt("unlockLevel",8);
 				PlayerPrefs.SetInt("already_level_unlocked",8);
 			}
-			else if(Application.loadedLevelName == "Level9" &&  PlayerPrefs.GetInt("already_level_unlocked") == 8)
+			else if(Application.loadedLevelName == "Level8" &&  PlayerPrefs.GetInt("already_level_unlocked") == 8)
 			{
 				PlayerPrefs.SetInt("unlockLevel",9);
 				PlayerPrefs.SetInt("already_level_unlocked",9);
 
 			}
-			else if(Application.loadedLevelName == "Level10" &&  PlayerPrefs.GetInt("already_level_unlocked") == 9)
+			else if(Application.loadedLevelName == "Level9" &&  PlayerPrefs.GetInt("already_level_unlocked") == 9)
 			{
 				PlayerPrefs.SetInt("unlockLevel",10);
 				PlayerPrefs.SetInt("already_level_unlocked",10);
@@ -541,13 +541,13 @@ public class GamePlay_Script : MonoBehaviour {
 				
 		if(Fuel_bar.transform.localScale.x > 1){
 		Fuel_bar.transform.localScale=new Vector3 (Fuel_bar.transform.localScale.x - 5,Fuel_bar.transform.localScale.y,Fuel_bar.transform.localScale.z);
-		StartCoroutine ( Start_decreaseing_bar ());}
+		StartCoroutine ("Start_decreaseing_bar");}
 
 		else{
 		Fuel_dialog.SetActive(true);
 			StartCoroutine ( Game_fail ());
 
-			StopCoroutine ( Start_decreaseing_bar ());
+			StopCoroutine ("Start_decreaseing_bar");
 		}
 	}
 

@@ -159,6 +159,7 @@ public class LevelSelectionScript : MonoBehaviour {
 	
 	public void unlockAllButtonPressed()
 	{
+		InAppBilling.Purchase("unlockAllLevels", this);
 	}
 	
 	public void handlerIAPItem(string id)

@@ -350,6 +350,7 @@ public class accelerometer : MonoBehaviour
         startEngineButton.SetActive(false);
         TakeOffButton.SetActive(true);
         TakeOffSound.Play();
+        StartCoroutine(StartDroneSound());
     }
 
     /// <summary>

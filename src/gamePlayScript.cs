@@ -127,15 +127,18 @@ public class gamePlayScript : MonoBehaviour
 	
 	public void stopSounds()
 	{
-		
+		GPsound.Stop();
 	}
 	
 	public void resumeSounds()
 	{
+		GPsound.Play();
+		drivingSound.audio.Play();
 	}
 	
 	public void showObjDialogue()
 	{
+		loadingScreen_off();
 		objDialogue.SetActive(true);
 	}
 	
@@ -251,7 +254,7 @@ public class gamePlayScript : MonoBehaviour
 					PlayerPrefs.SetInt("already_level_unlocked", 6);
 				}
 			}
-			else if(Application.loadedLevelName=="Level7")
+			else if(Application.loadedLevelName=="Level6")
 			{
 				if(PlayerPrefs.GetInt("already_level_unlocked")==6)
 				{
@@ -259,7 +262,7 @@ public class gamePlayScript : MonoBehaviour
 					PlayerPrefs.SetInt("already_level_unlocked", 7);
 				}
 			}
-			else if(Application.loadedLevelName=="Level8")
+			else if(Application.loadedLevelName=="Level7")
 			{
 				if(PlayerPrefs.GetInt("already_level_unlocked")==7)
 				{
@@ -267,7 +270,7 @@ public class gamePlayScript : MonoBehaviour
 					PlayerPrefs.SetInt("already_level_unlocked", 8);
 				}
 			}
-			else if(Application.loadedLevelName=="Level9")
+			else if(Application.loadedLevelName=="Level8")
 			{
 				if(PlayerPrefs.GetInt("already_level_unlocked")==8)
 				{
@@ -275,7 +278,7 @@ public class gamePlayScript : MonoBehaviour
 					PlayerPrefs.SetInt("already_level_unlocked", 9);
 				}
 			}
-			else if(Application.loadedLevelName=="Level10")
+			else if(Application.loadedLevelName=="Level9")
 			{
 				if(PlayerPrefs.GetInt("already_level_unlocked")==9)
 				{

@@ -18,7 +18,7 @@ public class mainMenuScript : MonoBehaviour
 	{
 		audio.Play();
 		loading_screen.SetActive(true);
-		Application.LoadLevel ("Levels");
+		Application.LoadLevel ("LevelSelection");
 	}
 	
 	public bool isInternetConnected()
