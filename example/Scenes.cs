@@ -152,7 +152,6 @@ public static class Scenes
 		ch.meshes = new GameObject[0];
 		gs.loadingScreen = Loading("RickshawLoading");
 		gs.edyControls = Obj("EdyControls");
-		gs.flyingControls = new[] { Obj("FlyingControls") };
 		gs.otherControls = Obj("OtherControls");
 		gs.objDialogue = Obj("ObjDialogue", null, false);
 		Btn("ObjOKButton", gs.objDialogue, gs.okButtonObjectiveClicked);
@@ -172,8 +171,9 @@ public static class Scenes
 		var sw = Obj("Switcher").AddComponent<rickshawSwitcher>();
 		gs.rickshawSwitcherHandler = sw;
 		sw.carControls = Obj("CarControls", gs.edyControls);
-		sw.cnJoyStick = Obj("Joystick", gs.flyingControls[0], false);
-		sw.movingControlz = Obj("MovingControls", gs.flyingControls[0], false);
+		sw.cnJoyStick = Obj("Joystick");
+		sw.movingControlz = Obj("MovingControls");
+		gs.flyingControls = new[] { sw.cnJoyStick, sw.movingControlz };
 		foreach (var name in new[] { "AccelerateButton", "ReverseButton", "LeftButton", "RightButton" }) Btn(name, sw.movingControlz);
 		sw.flyButton = Btn("FlyButton", gs.otherControls, sw.flyButtonClicked).gameObject;
 		sw.nosButton = Btn("NosButton", gs.otherControls, sw.nosButtonClicked).gameObject;
