@@ -49,9 +49,9 @@ public static class Host
 				default: throw new ArgumentException("unknown command " + w[0]);
 			}
 		}
-		catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+		catch (Exception e)
 		{
-			Console.WriteLine("? " + (e is IndexOutOfRangeException ? "missing argument" : e.Message));
+			Console.WriteLine("? " + (e is IndexOutOfRangeException ? "missing argument" : (e.InnerException ?? e).Message));
 		}
 	}
 

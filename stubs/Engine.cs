@@ -18,7 +18,9 @@ namespace UnityEngine
 		static List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		/// <summary>Scaled game time in seconds, and the frames run.</summary>
 		internal static double now, fixedNow;
+		internal static int frameCount;
 		internal static string pending;
 		static bool building;
 
@@ -29,7 +31,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
-			now = fixedNow = 0; Time.frameCount = 0; Time.timeScale = 1; pending = null;
+			now = fixedNow = 0; frameCount = 0; Time.timeScale = 1; pending = null;
 			Application.loadedLevelName = ""; Application.reachability = null;
 			Input.acceleration = Vector3.zero; Input.keys.Clear(); InAppBilling.paid = false;
 		}
@@ -54,9 +56,8 @@ namespace UnityEngine
 		/// <summary>One frame of 1/60 s: Start, fixed steps, Update, coroutines and Invokes, then a pending load.</summary>
 		public static void Frame()
 		{
-			Time.frameCount++;
-			Time.deltaTime = Time.timeScale / 60f;
-			now += Time.deltaTime;
+			frameCount++;
+			now += Time.timeScale / 60f;
 			foreach (var b in Live().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
 			while (fixedNow + Time.fixedDeltaTime <= now + 1e-9)
 			{
@@ -66,7 +67,7 @@ namespace UnityEngine
 			}
 			foreach (var b in Live().Where(b => b.started)) Call(b, "Update");
 			foreach (var co in coroutines.ToList())
-				if (!co.done && co.frame != Time.frameCount && now + 1e-9 >= co.resumeAt) Step(co);
+				if (!co.done && co.frame != frameCount && now + 1e-9 >= co.resumeAt) Step(co);
 			coroutines.RemoveAll(c => c.done);
 			foreach (var i in invokes.Where(i => now + 1e-9 >= i.at).OrderBy(i => i.at).ToList())
 				if (invokes.Remove(i) && !i.owner.destroyed) Call(i.owner, i.method);
@@ -146,7 +147,7 @@ namespace UnityEngine
 
 		static void Step(Coroutine co)
 		{
-			co.frame = Time.frameCount;
+			co.frame = frameCount;
 			try { if (!co.routine.MoveNext()) { co.done = true; return; } }
 			catch (Exception e) { co.done = true; Debug.LogError(e); return; }
 			var wait = co.routine.Current as WaitForSeconds;
@@ -293,7 +294,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }

@@ -10,10 +10,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float timeScale = 1, fixedDeltaTime = 0.02f, deltaTime;
-		public static int frameCount;
-		/// <summary>Scaled game time in seconds.</summary>
-		public static float time { get { return (float)Engine.now; } }
+		public static float timeScale = 1, fixedDeltaTime = 0.02f;
 	}
 
 	public static class Debug

@@ -15,6 +15,7 @@ static class G
 	/// <summary>A fresh engine and an empty PlayerPrefs file holding only the given values, then the scene.</summary>
 	public static void Start(string scene, params (string key, int value)[] values)
 	{
+		if (prefs != null) File.Delete(prefs);
 		prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		PlayerPrefs.UseFile(prefs);
 		foreach (var v in values) PlayerPrefs.SetInt(v.key, v.value);
