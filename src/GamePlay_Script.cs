@@ -59,6 +59,7 @@ public class GamePlay_Script : MonoBehaviour {
 		// GameObject.Find skips inactive objects, so "GP" must be active when this Awake runs;
 		// pause and the end dialogs later deactivate it through this reference.
 		GP_sound = GameObject.Find("GP").gameObject;
+		audio = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
 		//Calling Coroutine For enabling loading Screen.
 		
 		StartCoroutine(loadingScreen());
@@ -80,7 +81,7 @@ public class GamePlay_Script : MonoBehaviour {
 
 	void Update ()                                                   
 	{
-		if(Input.GetKeyDown(KeyCode.Escape))                          // Pause game: When press on phone menu button or on keyboard esc.
+		if(Input.GetKeyDown(KeyCode.Escape) && level_complete_or_fail_event==false) // Pause game: When press on phone menu button or on keyboard esc, unless the level has ended.
 		{
 			pause_game_play();
 		}
@@ -146,7 +147,7 @@ public class GamePlay_Script : MonoBehaviour {
 			}
 		}
 
-		// Listeners are captured once, after loading. Pause and resume only toggle these ones.
+		// Listeners are captured at Awake and again after loading. Pause and resume only toggle these ones.
 		audio = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
 
 		loading_screen.SetActive(false);	                              // Disabling loading screen.

@@ -82,6 +82,7 @@ public class Main_Menu_Script : MonoBehaviour {
 		// the count to 0.
 		movement_up_down ++;
 		if(movement_up_down ==1){
+				StopCoroutine ("turn_off");
 			
 				arrows.GetComponent<Image>().sprite = arrow_down;
 
@@ -97,7 +98,7 @@ public class Main_Menu_Script : MonoBehaviour {
 				panel.SetActive(true);
 				panel.GetComponent<Animator>().SetBool ("move_down", true);
 				panel.GetComponent<Animator>().SetBool("move_up",false);
-				StartCoroutine (turn_off());
+				StartCoroutine ("turn_off");
 				movement_up_down = 0;
 			
 		}

@@ -467,18 +467,19 @@ public class accelerometer : MonoBehaviour
 
 
         // Thrust is newforwardForce × movingSpeed along the local forward axis, and none is
-        // applied on the ground.
+        // applied on the ground. Scaling by the frame's share of a physics step keeps it the same
+        // at any frame rate.
         if (isForward)
         {
             if (IsOnGround == false)
-                GetComponent<Rigidbody>().AddForce(transform.TransformDirection(Vector3.forward * newforwardForce * movingSpeed));
+                GetComponent<Rigidbody>().AddForce(transform.TransformDirection(Vector3.forward * newforwardForce * movingSpeed) * Time.deltaTime / Time.fixedDeltaTime);
         }
 
         if (isBackwards)
         {
 
             if (IsOnGround == false)
-                GetComponent<Rigidbody>().AddForce(transform.TransformDirection(Vector3.forward * newforwardForce * -movingSpeed));
+                GetComponent<Rigidbody>().AddForce(transform.TransformDirection(Vector3.forward * newforwardForce * -movingSpeed) * Time.deltaTime / Time.fixedDeltaTime);
         }
 
         // Left tilt is split into bands. In each band RotationZ steps by 2 per frame toward a lean

@@ -118,10 +118,10 @@ public class flyingController : MonoBehaviour {
     /// </summary>
     public void movingControls() {
 		if (isForward == true && IsOnGround == false) {
-			rB.AddForce(transform.TransformDirection(Vector3.forward * newforwardForce * normalizedSpeed));
+			rB.AddForce(transform.TransformDirection(Vector3.forward * newforwardForce * normalizedSpeed) * Time.deltaTime / Time.fixedDeltaTime);
 		}
 		if (isBackwards == true && IsOnGround == false){                        
-			rB.AddForce(transform.TransformDirection(Vector3.forward * newforwardForce * -normalizedSpeed));
+			rB.AddForce(transform.TransformDirection(Vector3.forward * newforwardForce * -normalizedSpeed) * Time.deltaTime / Time.fixedDeltaTime);
 		}
 
 		if (isLeftPressed == true && IsOnGround == false) { 

@@ -45,6 +45,8 @@ public class rickshawSwitcher : MonoBehaviour
 	
 	public void replaceEdyByFlying()
 	{
+		// Flying again before a landing swap has run cancels that swap.
+		CancelInvoke("enableFlying");
 		// Copies the local pose, so both rickshaws must share a parent for the flying one to
 		// appear in the same place.
 		Vector3 pos = rickshawEdy.transform.localPosition;
@@ -166,12 +168,14 @@ public class rickshawSwitcher : MonoBehaviour
 		}else{
 			rickshawEdy.SendMessage("nosApplied");
 		}
-		StartCoroutine(nosHandlingButtonDown(0.002f));
+		StopCoroutine("nosHandlingButtonDown");
+		StartCoroutine("nosHandlingButtonDown", 0.002f);
 	}
 	
 	/// <summary>
-	/// Loops with no exit. Each pass clones one spark per tyre of whichever rickshaw is active. A
-	/// 0.002 s wait is shorter than a frame, so this runs about once per frame.
+	/// Loops with no exit, and a new tap replaces it. Each pass clones one spark per tyre of
+	/// whichever rickshaw is active. A 0.002 s wait is shorter than a frame, so this runs about
+	/// once per frame.
 	/// </summary>
 	IEnumerator nosHandlingButtonDown(float delay)
 	{

@@ -57,7 +57,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frameCount++;
-			now += Time.timeScale / 60f;
+			Time.deltaTime = Time.timeScale / 60f;
+			now += Time.deltaTime;
 			foreach (var b in Live().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
 			while (fixedNow + Time.fixedDeltaTime <= now + 1e-9)
 			{
@@ -336,9 +337,9 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName)
+		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
-			var routine = (IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null);
+			var routine = (IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, value == null ? null : new[] { value });
 			return Engine.StartCoroutine(this, routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.owner == this && c.name == methodName); }

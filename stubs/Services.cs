@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float timeScale = 1, fixedDeltaTime = 0.02f;
+		public static float timeScale = 1, fixedDeltaTime = 0.02f, deltaTime;
 	}
 
 	public static class Debug

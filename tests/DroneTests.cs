@@ -70,6 +70,8 @@ public class DroneTests
 		Assert.Equal(-4.9f, C<Rigidbody>("Drone").velocity.y, 1);
 		Run("set Drone position 50,50,0", "set Drone velocity 0,0,0", "wait 0.5");
 		Assert.Equal(2.6f, C<Rigidbody>("Drone").velocity.y, 1);
+		// Thrust 0.01 × speed 100 on mass 1 for 0.5 s, whatever the frame rate.
+		Assert.Equal(0.5f, C<Rigidbody>("Drone").velocity.z, 2);
 	}
 
 	[Fact]

@@ -67,6 +67,9 @@ public class GamePlayTests
 	[Fact]
 	public void PauseFreezesAndSilencesAndResumeUndoesIt()
 	{
+		Start("Level1");
+		Run("wait 0.05", "key Escape");
+		Assert.True(Frozen && On("PauseDialog") && !C<AudioListener>("MainCamera").enabled);
 		Play("Level1");
 		Run("key Escape");
 		Assert.True(Frozen && On("PauseDialog") && Playing("Button"));
@@ -120,6 +123,8 @@ public class GamePlayTests
 		Assert.Equal(1, Pref("Ads"));
 		Assert.Equal(1, Out.ToString().Split("[the phone vibrates]").Length - 1);
 		Assert.Equal(-1, Pref("unlockLevel"));
+		Run("key Escape");
+		Assert.False(On("PauseDialog") || On("GameplayButtons1"));
 	}
 
 	[Theory]

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -115,6 +116,8 @@ public class RickshawTests
 		Run("wait 1.05");
 		Assert.True(On("GroundRickshaw") && C<Camera>("GroundCam").enabled && !On("FlyingRickshaw"));
 		Assert.Equal("visibleTyres", C<Animation>("FlyingTyre1").clip);
+		Run("click FlyButton", "wait 3", "click FlyButton", "wait 0.5", "click FlyButton", "wait 1");
+		Assert.True(On("FlyingRickshaw") && C<Camera>("FlyingCam").enabled && !On("GroundRickshaw"));
 	}
 
 	[Fact]
@@ -135,6 +138,9 @@ public class RickshawTests
 		Assert.Equal(-31, Flyer.RotationZ);
 		Run("set FlyingRickshaw EngineForce 0", "send FlyingRickshaw smoothFlying", "wait 8.1");
 		Assert.Equal(50, Flyer.EngineForce);
+		// Force 500 on mass 100 for 0.5 s, whatever the frame rate.
+		Run("set FlyingRickshaw velocity 0,0,0", "wait 0.5");
+		Assert.Equal(2.5f, C<Rigidbody>("FlyingRickshaw").velocity.z, 2);
 	}
 
 	[Fact]
@@ -163,6 +169,11 @@ public class RickshawTests
 		Assert.Equal(500, Flyer.newforwardForce);
 		Run("click NosButton");
 		Assert.True(Flyer.newforwardForce == 5000 && Flyer.isNos);
+		Run("click NosButton");
+		int sparks = Engine.Roots().Count(g => g.name == "Spark(Clone)");
+		Run("wait 1");
+		// One tap loop (2 a frame) beside the flight's own sparks (20 a second).
+		Assert.Equal(sparks + 140, Engine.Roots().Count(g => g.name == "Spark(Clone)"));
 	}
 
 	[Fact]
