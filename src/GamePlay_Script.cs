@@ -29,7 +29,7 @@ public class GamePlay_Script : MonoBehaviour {
 	public int random_loading_number;
 	public int length_loading_game_object;
 
-	AudioListener [] audio;
+	AudioListener [] listeners;
 	TrafficSystemVehicle [] tsv;
 	public string my_vehicle_tag;
 	public GameObject rate_us_dialoug;
@@ -59,7 +59,7 @@ public class GamePlay_Script : MonoBehaviour {
 		// GameObject.Find skips inactive objects, so "GP" must be active when this Awake runs;
 		// pause and the end dialogs later deactivate it through this reference.
 		GP_sound = GameObject.Find("GP").gameObject;
-		audio = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
+		listeners = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
 		//Calling Coroutine For enabling loading Screen.
 		
 		StartCoroutine(loadingScreen());
@@ -148,7 +148,7 @@ public class GamePlay_Script : MonoBehaviour {
 		}
 
 		// Listeners are captured at Awake and again after loading. Pause and resume only toggle these ones.
-		audio = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
+		listeners = FindObjectsOfType(typeof(AudioListener)) as AudioListener[];
 
 		loading_screen.SetActive(false);	                              // Disabling loading screen.
 
@@ -268,7 +268,7 @@ public class GamePlay_Script : MonoBehaviour {
 
 		// Silences the listeners captured at load. The music object is deactivated above, not just
 		// muted.
-		foreach (AudioListener al in audio) {
+		foreach (AudioListener al in listeners) {
 			
 			al.enabled= false;
 
@@ -287,7 +287,7 @@ public class GamePlay_Script : MonoBehaviour {
 	{
 		GameObject.Find("Button").GetComponent<AudioSource>().Play();              // Buttons sound effect.
 		
-		foreach (AudioListener al in audio) {
+		foreach (AudioListener al in listeners) {
 			
 			al.enabled= true;
 		}
