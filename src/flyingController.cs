@@ -83,11 +83,11 @@ public class flyingController : MonoBehaviour {
 			// Lift fades linearly with height. With EffectiveHeight 100 and EngineForce 50, y=25
 			// gives 0.75, so 37.5 × mass. At or above 100 there is no lift, and below 0 there is
 			// full lift.
-			float a = 1.0f - Mathf.Clamp(rB.transform.position.y / EffectiveHeight, 0f, 1f);	
+			float upForce = 1.0f - Mathf.Clamp(rB.transform.position.y / EffectiveHeight, 0f, 1f);	
 			// Scaling by mass makes the climb rate the same whatever the Rigidbody's mass.
-			a = Mathf.Lerp(0f, EngineForce, a) * rB.mass;	
+			upForce = Mathf.Lerp(0f, EngineForce, upForce) * rB.mass;	
 
-            rB.AddForce(Vector3.up * a);
+            rB.AddForce(Vector3.up * upForce);
 
             if(boost){
                  rB.AddForce(transform.TransformDirection(Vector3.forward * 5000));
