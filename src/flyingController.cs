@@ -183,7 +183,7 @@ public class flyingController : MonoBehaviour {
     {
 		// The restart trigger is matched by name before the wall tag. Any other trigger counts as
 		// ground.
-		if (other.gameObject.name.ToString().Equals("restartGameCheck")) {
+		if (other.gameObject.name.Equals("restartGameCheck")) {
 			rickshawSwitcherHandler.switchRickshaw();
 		
 		} else if (other.gameObject.tag.Equals("Walls")) {
